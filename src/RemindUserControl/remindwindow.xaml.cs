@@ -1,0 +1,75 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using Solredex.CC.MainModel;
+using Solredex.CC.DigitalHelper;
+using System.IO;
+
+namespace Solredex.CC.RemindUserControl
+{
+    /// <summary>
+    /// RemindWindow.xaml 的交互逻辑
+    /// </summary>
+    public partial class RemindWindow : Window
+    {
+        private MediaPlayer m_Meplayer;
+        public RemindWindow(RemindModel model)
+        {
+            InitializeComponent();
+            this.Loaded += new RoutedEventHandler(RemindWindow_Loaded);
+            this.bnt_Close.Click += new RoutedEventHandler(bnt_Close_Click);
+            this.MouseDown += new MouseButtonEventHandler(Window_MouseDown);
+            //添加声音文件
+            if (File.Exists(model.SoundFileUrl))
+            {
+                m_Meplayer = new MediaPlayer();
+                m_Meplayer.Open(new Uri(model.SoundFileUrl, UriKind.Absolute));
+                m_Meplayer.Play();
+            }
+            // Every text on the popup binds to the model's Title, RemindTime and Remarks.
+            this.DataContext = model;
+        }
+
+        //窗口位置移动
+        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+          
+            // DragMove throws unless the left button is down, hence the check.
+            if (e.LeftButton == MouseButtonState.Pressed){
+  
+              this.DragMove();
+            }
+        }
+
+        //窗口初始化打开位置  右下角指定位置
+        private void RemindWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            double w ;
+            double h ;
+            // WorkArea excludes the taskbar. For example, a 1920x1040 area places the 300x180
+            // window at Left 1618.5, Top 858.5.
+            System.Windows.Rect WpfDisplay = System.Windows.SystemParameters.WorkArea;
+            w = WpfDisplay.Width;
+            h = System.Windows.SystemParameters.WorkArea.Height;
+            // This uses the work area's size only and ignores its origin, so it assumes the area
+            // starts at 0,0.
+            this.Left = w - this.Width - 1.5;
+            this.Top = h - this.Height - 1.5;
+        }
+
+        private void bnt_Close_Click(object sender, RoutedEventArgs e)
+        {
+            // Closing the player stops the sound. Without this, the sound could keep playing after
+            // the window is gone.
+            if (m_Meplayer != null)
+            {
+                m_Meplayer.Close();
+                m_Meplayer = null;
+            }
+            this.Close();
+        }
+    }
+}
