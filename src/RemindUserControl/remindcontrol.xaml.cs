@@ -106,13 +106,10 @@ namespace Solredex.CC.RemindUserControl
             {
                 PromptWindow pw = new PromptWindow();
                 pw.SetPromptText("请输入标题!");
-                // The early return happens only when the prompt's ShowDialog returns true. If it
-                // returns anything else, the save goes ahead with an empty title.
-                if (pw.ShowDialog() == true)
-                {
-                    m_EditControl.txt_Title.Focus();
-                    return;
-                }
+                // The save stops here however the prompt is closed.
+                pw.ShowDialog();
+                m_EditControl.txt_Title.Focus();
+                return;
             }
 
             //提醒方式为按照周提醒，则判断是否选择 周几
@@ -138,8 +135,9 @@ namespace Solredex.CC.RemindUserControl
                     //为0未选择
                     PromptWindow pw = new PromptWindow();
                     pw.SetPromptText("请选择星期!");
-                    // As with the title check, the save stops only on a true dialog result.
-                    if (pw.ShowDialog() == true) return;
+                    // As with the title check, the save stops however the prompt is closed.
+                    pw.ShowDialog();
+                    return;
                 }
             }
 
@@ -274,9 +272,9 @@ namespace Solredex.CC.RemindUserControl
                         }
                         break;
                 }
-                // Only radio_isOpen is set. Setting it false does not check radio_Ban, so a
-                // disabled record depends on that box's previous state.
+                // Both state radios are set from IsOpen, so a disabled record loads with 禁用 checked.
                 m_EditControl.radio_isOpen.IsChecked = m_Selectitem.IsOpen == 0 ? true : false;
+                m_EditControl.radio_Ban.IsChecked = m_Selectitem.IsOpen != 0;
                 // This sets Text instead of SelectedValue. Save reads the Text back, so the two
                 // must agree.
                 m_EditControl.cbox_RemindHour.Text = m_Selectitem.RemindTime.Hour.ToString();

@@ -49,13 +49,13 @@ namespace Solredex.CC.RemindUserControl
         {
             double w ;
             double h ;
-            // WorkArea excludes the taskbar. For example, a 1920x1040 area places the 300x180
-            // window at Left 1618.5, Top 858.5.
+            // WorkArea excludes the taskbar. For example, a 1920x1040 area at 0,0 places the
+            // 300x180 window at Left 1618.5, Top 858.5.
             System.Windows.Rect WpfDisplay = System.Windows.SystemParameters.WorkArea;
-            w = WpfDisplay.Width;
-            h = System.Windows.SystemParameters.WorkArea.Height;
-            // This uses the work area's size only and ignores its origin, so it assumes the area
-            // starts at 0,0.
+            w = WpfDisplay.Right;
+            h = System.Windows.SystemParameters.WorkArea.Bottom;
+            // Right and Bottom include the area's origin, so a taskbar on the left or at the top
+            // still leaves the window at the area's bottom-right corner.
             this.Left = w - this.Width - 1.5;
             this.Top = h - this.Height - 1.5;
         }
