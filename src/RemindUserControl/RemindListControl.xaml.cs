@@ -43,9 +43,8 @@ namespace Solredex.CC.RemindUserControl
             
             foreach (var u in remindList)
             {
-                // Every record gets the open style whatever its IsOpen value, the same value
-                // TypeConverter returns.
-                u.Style = "AlarmClockOpenStyle";
+                // The style follows IsOpen (0 on, 1 off), as TypeConverter does.
+                u.Style = u.IsOpen == 0 ? "AlarmClockOpenStyle" : "AlarmClockCloseStyle";
                 u.TypeToString = string.Empty;
                 switch (u.Type)
                 {
@@ -116,8 +115,8 @@ namespace Solredex.CC.RemindUserControl
     {
         public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // This returns the same style for every input. The value argument is ignored.
-            return "AlarmClockOpenStyle";
+            // value is IsOpen: 0 gives the open style, any other the closed one.
+            return System.Convert.ToInt32(value) == 0 ? "AlarmClockOpenStyle" : "AlarmClockCloseStyle";
         }
 
         public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)

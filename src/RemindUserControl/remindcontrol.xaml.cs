@@ -156,8 +156,15 @@ namespace Solredex.CC.RemindUserControl
                     model.RemindTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DigitalConvert.ToInt(m_EditControl.cbox_RemindHour.Text), DigitalConvert.ToInt(m_EditControl.cbox_RemindMinute.Text), 0); 
                     break;
                 case 2:
-                    // Only the specified-date type reads the DatePicker. SelectedDate.Value throws
-                    // if the picker has been cleared.
+                    // Only the specified-date type reads the DatePicker. A cleared picker stops the
+                    // save with a prompt, as the title check does.
+                    if (m_EditControl.datep_Date.SelectedDate == null)
+                    {
+                        PromptWindow pw = new PromptWindow();
+                        pw.SetPromptText("请选择日期!");
+                        pw.ShowDialog();
+                        return;
+                    }
                     model.RemindTime = new DateTime(m_EditControl.datep_Date.SelectedDate.Value.Year, m_EditControl.datep_Date.SelectedDate.Value.Month, m_EditControl.datep_Date.SelectedDate.Value.Day, DigitalConvert.ToInt(m_EditControl.cbox_RemindHour.Text), DigitalConvert.ToInt(m_EditControl.cbox_RemindMinute.Text), 0); 
                     break;
                 case 3:

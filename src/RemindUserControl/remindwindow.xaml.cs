@@ -22,6 +22,7 @@ namespace Solredex.CC.RemindUserControl
             this.Loaded += new RoutedEventHandler(RemindWindow_Loaded);
             this.bnt_Close.Click += new RoutedEventHandler(bnt_Close_Click);
             this.MouseDown += new MouseButtonEventHandler(Window_MouseDown);
+            this.Closed += new EventHandler(RemindWindow_Closed);
             //添加声音文件
             if (File.Exists(model.SoundFileUrl))
             {
@@ -62,14 +63,24 @@ namespace Solredex.CC.RemindUserControl
 
         private void bnt_Close_Click(object sender, RoutedEventArgs e)
         {
-            // Closing the player stops the sound. Without this, the sound could keep playing after
-            // the window is gone.
+            // Closing the player stops the sound. RemindWindow_Closed does the same when the window
+            // is closed another way.
             if (m_Meplayer != null)
             {
                 m_Meplayer.Close();
                 m_Meplayer = null;
             }
             this.Close();
+        }
+
+        //窗口以任何方式关闭时停止声音
+        private void RemindWindow_Closed(object sender, EventArgs e)
+        {
+            if (m_Meplayer != null)
+            {
+                m_Meplayer.Close();
+                m_Meplayer = null;
+            }
         }
     }
 }
