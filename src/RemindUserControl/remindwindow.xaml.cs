@@ -63,13 +63,7 @@ namespace Solredex.CC.RemindUserControl
 
         private void bnt_Close_Click(object sender, RoutedEventArgs e)
         {
-            // Closing the player stops the sound. RemindWindow_Closed does the same when the window
-            // is closed another way.
-            if (m_Meplayer != null)
-            {
-                m_Meplayer.Close();
-                m_Meplayer = null;
-            }
+            // RemindWindow_Closed stops the sound, for this and every other way of closing.
             this.Close();
         }
 
