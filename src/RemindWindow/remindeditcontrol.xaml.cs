@@ -95,7 +95,7 @@ namespace Solredex.CC.RemindWindow
 
             }
         }
-        private void bnt_Lyrics_Click(object sender, RoutedEventArgs e)
+        private void bnt_Listen_Click(object sender, RoutedEventArgs e)
         {
 
             // The listen button toggles: the first click opens and plays the file, the next click
