@@ -43,7 +43,7 @@ namespace Solredex.CC.RemindUserControl
             
             foreach (var u in remindList)
             {
-                // The style follows IsOpen (0 on, 1 off), as TypeConverter does.
+                // The style follows IsOpen (0 on, 1 off), as OpenStyleConverter does.
                 u.Style = u.IsOpen == 0 ? "AlarmClockOpenStyle" : "AlarmClockCloseStyle";
                 u.TypeToString = string.Empty;
                 switch (u.Type)
@@ -111,7 +111,7 @@ namespace Solredex.CC.RemindUserControl
     }
 
     //开启状态与关闭状态的换图片转换格式
-    public class TypeConverter : System.Windows.Data.IValueConverter
+    public class OpenStyleConverter : System.Windows.Data.IValueConverter
     {
         public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
