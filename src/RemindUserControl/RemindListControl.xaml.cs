@@ -59,8 +59,7 @@ namespace Solredex.CC.RemindUserControl
                         // spaces. For example, a mask of 5 gives "周一  周三  ".
                         foreach(int week in WeekArray)
                         {
-                           int result = u.Week & week;
-                           if (result != 0)
+                           if ((u.Week & week) != 0)
                            {
                                switch (week)
                                {

@@ -270,8 +270,7 @@ namespace Solredex.CC.RemindUserControl
                                 CheckBox cb = control as CheckBox;
                                 // Each box is checked when its bit is set in the mask. For
                                 // example, Week 69 & Tag 4 = 4, so Wednesday is checked.
-                                int AndValue = m_Selectitem.Week & DigitalConvert.ToInt(cb.Tag);
-                                if (AndValue != 0)
+                                if ((m_Selectitem.Week & DigitalConvert.ToInt(cb.Tag)) != 0)
                                 {
                                     cb.IsChecked = true;
                                 }
@@ -280,7 +279,7 @@ namespace Solredex.CC.RemindUserControl
                         break;
                 }
                 // Both state radios are set from IsOpen, so a disabled record loads with 禁用 checked.
-                m_EditControl.radio_isOpen.IsChecked = m_Selectitem.IsOpen == 0 ? true : false;
+                m_EditControl.radio_isOpen.IsChecked = m_Selectitem.IsOpen == 0;
                 m_EditControl.radio_Ban.IsChecked = m_Selectitem.IsOpen != 0;
                 // This sets Text instead of SelectedValue. Save reads the Text back, so the two
                 // must agree.

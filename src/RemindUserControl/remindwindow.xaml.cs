@@ -48,17 +48,13 @@ namespace Solredex.CC.RemindUserControl
         //窗口初始化打开位置  右下角指定位置
         private void RemindWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            double w ;
-            double h ;
             // WorkArea excludes the taskbar. For example, a 1920x1040 area at 0,0 places the
             // 300x180 window at Left 1618.5, Top 858.5.
-            System.Windows.Rect WpfDisplay = System.Windows.SystemParameters.WorkArea;
-            w = WpfDisplay.Right;
-            h = System.Windows.SystemParameters.WorkArea.Bottom;
+            Rect workArea = SystemParameters.WorkArea;
             // Right and Bottom include the area's origin, so a taskbar on the left or at the top
             // still leaves the window at the area's bottom-right corner.
-            this.Left = w - this.Width - 1.5;
-            this.Top = h - this.Height - 1.5;
+            this.Left = workArea.Right - this.Width - 1.5;
+            this.Top = workArea.Bottom - this.Height - 1.5;
         }
 
         private void bnt_Close_Click(object sender, RoutedEventArgs e)
